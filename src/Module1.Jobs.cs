@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using MapInfo.Data;
 using MapInfo.Geometry;
 
@@ -14,6 +15,7 @@ internal partial class Module1
 		return new LineWidth(dLineWidth);
 	}
 
+	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsFileOpenAsTableInternal(CNString* nsTabFileName)
 	{
 		return FindFileTable(nsTabFileName) != null;

@@ -80,11 +80,13 @@ internal partial class Module1
 		DefaultDomainInitialized = true;
 	}
 
+	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ShouldInitDefaultDomain()
 	{
 		return AppDomain.CurrentDomain.IsDefaultAppDomain();
 	}
 
+	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ShouldInitNativeStartup()
 	{
 		return __scrt_is_safe_for_managed_code();
