@@ -1402,7 +1402,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsStringEmpty(CNString* o)
 	{
-		return (byte)((NStrGetLength((NativeStringData*)(*(long*)o)) == 0) ? 1 : 0) != 0;
+		return NStrGetLength((NativeStringData*)(*(long*)o)) == 0;
 	}
 
 	/// <summary>
@@ -1461,24 +1461,15 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool __scrt_is_safe_for_managed_code()
 	{
-		int result;
 		// Managed code is only allowed once the native DllMain reason is past 1; before that this
 		// returns false.
-		if (__scrt_native_dllmain_reason > 1)
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		return __scrt_native_dllmain_reason > 1;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static int DefaultDomainCallback(void* cookie)
 	{
-		GC.KeepAlive(2147483647);
+		GC.KeepAlive(int.MaxValue);
 		return 0;
 	}
 
@@ -1486,18 +1477,9 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal static bool NeedsNativeInitialization()
 	{
-		int result;
 		// Native work is needed if either the default domain or native startup is requested and
 		// not yet done; native startup also requires the CRT to be fully uninitialised.
-		if ((ShouldInitDefaultDomain() && !DefaultDomainInitialized) || (ShouldInitNativeStartup() && !NativeStartupInitialized && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_fully_uninitialized))
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		return (ShouldInitDefaultDomain() && !DefaultDomainInitialized) || (ShouldInitNativeStartup() && !NativeStartupInitialized && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_fully_uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1595,10 +1577,9 @@ internal partial class Module1
 		{
 			// The ref count is read before the exit callback runs, so only the module that drops
 			// it to zero runs OnLastModuleUnload, after its own callbacks.
-			int num = Interlocked.Decrement(ref ModuleUnloadRefCount);
-			bool flag = num == 0;
+			bool lastModule = Interlocked.Decrement(ref ModuleUnloadRefCount) == 0;
 			RunAppExitCallback();
-			if (flag)
+			if (lastModule)
 			{
 				OnLastModuleUnload();
 			}
@@ -1614,10 +1595,9 @@ internal partial class Module1
 		// lost.
 		try
 		{
-			int num = Interlocked.Decrement(ref ModuleUnloadRefCount);
-			bool num2 = num == 0;
+			bool lastModule = Interlocked.Decrement(ref ModuleUnloadRefCount) == 0;
 			RunAppExitCallback();
-			if (num2)
+			if (lastModule)
 			{
 				OnLastModuleUnload();
 			}
@@ -1753,16 +1733,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static bool IsHandleAllocated()
 	{
-		int result;
-		if (GetLockTarget() == null)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return (byte)result != 0;
+		return GetLockTarget() != null;
 	}
 
 	/// <summary>
@@ -1778,7 +1749,7 @@ internal partial class Module1
 			SetValueHolder(new object());
 			InitDepth = 0;
 		}
-		InitDepth += 1;
+		InitDepth++;
 	}
 
 	[DebuggerStepThrough]
@@ -1864,9 +1835,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_m()
 	{
-		bool flag = true;
 		int result = 0;
-		if (EnterInitialization() == flag)
+		if (EnterInitialization())
 		{
 			System.IntPtr value = Marshal.AllocHGlobal(256);
 			OnExitBegin = (delegate*<void>*)EncodePointer(value.ToPointer());
@@ -1886,8 +1856,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool flag = true;
-		if (EnterInitialization() == flag)
+		if (EnterInitialization())
 		{
 			System.IntPtr value = Marshal.AllocHGlobal(256);
 			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(value.ToPointer());
