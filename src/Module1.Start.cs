@@ -136,7 +136,7 @@ internal partial class Module1
 
 	internal unsafe static void StoreValueHolder(object value)
 	{
-		System.ValueType handle = GetValueHolderTarget();
+		ValueType handle = GetValueHolderTarget();
 		if (handle != null)
 		{
 			GCHandle gCHandle = (GCHandle)handle;
@@ -150,7 +150,7 @@ internal partial class Module1
 
 	internal static object GetLockTarget()
 	{
-		System.ValueType handle = GetValueHolderTarget();
+		ValueType handle = GetValueHolderTarget();
 		return (handle != null) ? ((GCHandle)handle).Target : null;
 	}
 

@@ -300,8 +300,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static CMObject* AssignObject(CMObject* o, CMObject* r)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		gCHandle.Target = GetHandleTarget((NativeHandle*)r);
 		return o;
 	}
@@ -329,8 +328,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static object GetHandleTarget(NativeHandle* o)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		return gCHandle.Target;
 	}
 
@@ -338,8 +336,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static NativeHandle* SetHandleTarget(NativeHandle* o, object t)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		gCHandle.Target = t;
 		return o;
 	}
@@ -351,8 +348,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeHandle(NativeHandle* o)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		gCHandle.Free();
 		*(long*)o = 0;
 	}
@@ -364,10 +360,8 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static NativeHandle* CopyHandle(NativeHandle* o, NativeHandle* r)
 	{
-		nint intPtr = new nint(*(long*)r);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		System.IntPtr intPtr2 = (System.IntPtr)GCHandle.Alloc(gCHandle.Target);
-		*(long*)o = (long)intPtr2.ToPointer();
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)r));
+		*(long*)o = (long)GCHandle.ToIntPtr(GCHandle.Alloc(gCHandle.Target));
 		return o;
 	}
 
@@ -379,8 +373,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static NativeHandle* AllocHandle(NativeHandle* o)
 	{
-		System.IntPtr value = (System.IntPtr)GCHandle.Alloc(null);
-		*(long*)o = (long)value.ToPointer();
+		*(long*)o = (long)GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		return o;
 	}
 
@@ -578,8 +571,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static CMLineWidth* InitLineWidth(CMLineWidth* o, double dLineWidth)
 	{
-		System.IntPtr value = (System.IntPtr)GCHandle.Alloc(NewLineWidth(dLineWidth));
-		*(long*)o = (long)value.ToPointer();
+		*(long*)o = (long)GCHandle.ToIntPtr(GCHandle.Alloc(NewLineWidth(dLineWidth)));
 		return o;
 	}
 
@@ -1673,8 +1665,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static string GetErrorMessage(ErrorMessageHandle* o)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		return (string)gCHandle.Target;
 	}
 
@@ -1682,8 +1673,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static ErrorMessageHandle* SetErrorMessage(ErrorMessageHandle* o, string t)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		gCHandle.Target = t;
 		return o;
 	}
@@ -1692,8 +1682,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeErrorHandle(ErrorMessageHandle* o)
 	{
-		nint intPtr = new nint(*(long*)o);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle gCHandle = GCHandle.FromIntPtr((nint)(*(long*)o));
 		gCHandle.Free();
 		*(long*)o = 0;
 	}
@@ -1702,20 +1691,18 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static ErrorMessageHandle* AllocErrorHandle(ErrorMessageHandle* o)
 	{
-		System.IntPtr value = (System.IntPtr)GCHandle.Alloc(null);
-		*(long*)o = (long)value.ToPointer();
+		*(long*)o = (long)GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		return o;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static System.ValueType GetValueHolderTarget()
+	internal unsafe static ValueType GetValueHolderTarget()
 	{
 		// A null handle means no value holder is set; the method then returns null.
 		if (ValueHolderHandle != null)
 		{
-			nint value = new nint(ValueHolderHandle);
-			return (System.ValueType)GCHandle.FromIntPtr(value);
+			return GCHandle.FromIntPtr((nint)ValueHolderHandle);
 		}
 		return null;
 	}
@@ -1838,8 +1825,7 @@ internal partial class Module1
 		int result = 0;
 		if (EnterInitialization())
 		{
-			System.IntPtr value = Marshal.AllocHGlobal(256);
-			OnExitBegin = (delegate*<void>*)EncodePointer(value.ToPointer());
+			OnExitBegin = (delegate*<void>*)EncodePointer((void*)Marshal.AllocHGlobal(256));
 			// Begin equals end means the exit list starts empty.
 			OnExitEnd = OnExitBegin;
 			ExitListSize = 32uL;
@@ -1858,8 +1844,7 @@ internal partial class Module1
 	{
 		if (EnterInitialization())
 		{
-			System.IntPtr value = Marshal.AllocHGlobal(256);
-			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(value.ToPointer());
+			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer((void*)Marshal.AllocHGlobal(256));
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32uL;
 		}
@@ -1867,7 +1852,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static System.ModuleHandle GetModuleHandle()
+	internal static ModuleHandle GetModuleHandle()
 	{
 		return typeof(ThisModule).Module.ModuleHandle;
 	}
@@ -1880,7 +1865,6 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static delegate*<void*> ResolveFunctionPointer(delegate*<void*> methodToken)
 	{
-		System.IntPtr functionPointer = GetModuleHandle().ResolveMethodHandle((int)(nint)methodToken).GetFunctionPointer();
-		return (delegate*<void*>)functionPointer.ToPointer();
+		return (delegate*<void*>)GetModuleHandle().ResolveMethodHandle((int)(nint)methodToken).GetFunctionPointer();
 	}
 }
