@@ -288,10 +288,10 @@ internal partial class Module1
 	/// separately and freeing one leaves the other valid.
 	/// </summary>
 	[SpecialName]
-	internal unsafe static CMObject* CopyObject(CMObject* r, CMObject* o)
+	internal unsafe static CMObject* CopyObject(CMObject* o, CMObject* r)
 	{
-		CopyHandle((NativeHandle*)r, (NativeHandle*)o);
-		return r;
+		CopyHandle((NativeHandle*)o, (NativeHandle*)r);
+		return o;
 	}
 
 	/// <summary>
@@ -397,13 +397,13 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static MXT.IMException* AssignException(MXT.IMException* o, MXT.IMException* A_0)
+	internal unsafe static MXT.IMException* AssignException(MXT.IMException* o, MXT.IMException* r)
 	{
 		return o;
 	}
 
 	[SpecialName]
-	internal unsafe static NCC.IRefCount* AssignRefCount(NCC.IRefCount* o, NCC.IRefCount* A_0)
+	internal unsafe static NCC.IRefCount* AssignRefCount(NCC.IRefCount* o, NCC.IRefCount* r)
 	{
 		return o;
 	}
@@ -1561,7 +1561,7 @@ internal partial class Module1
 	[SecurityCritical]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[PrePrepareMethod]
-	internal static void OnAppDomainUnload(object A_0, EventArgs A_1)
+	internal static void OnAppDomainUnload(object sender, EventArgs e)
 	{
 		// Runs once per domain: UnloadHandlerCount must be non-zero, and the exchange on
 		// AppExitFlag lets only the first caller through even if several unload events fire.

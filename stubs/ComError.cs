@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-	internal static void _com_issue_error(int p0)
+	internal static void _com_issue_error(int hr)
 	{
-		throw new COMException(null, p0);
+		throw new COMException(null, hr);
 	}
 }
